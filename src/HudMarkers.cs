@@ -28,18 +28,18 @@ public class HudMarkers : MonoBehaviour
 		enemyAmount = WorldObjects.enemyList.Length - 1;
 		for(int i = 1; i <= enemyAmount; ++i){
 			// Destroyed enemies stay in the list as null until removed, so they are skipped here.
-			if((GameObject)WorldObjects.enemyList[i] == null){
+			if((Transform)WorldObjects.enemyList[i] == null){
 				continue;//Circumvent errors on object destruction.
 			}
 			else
-				enemyPos = camera.WorldToScreenPoint(((GameObject)WorldObjects.enemyList[i]).transform.position);
+				enemyPos = camera.WorldToScreenPoint(((Transform)WorldObjects.enemyList[i]).transform.position);
 			// Positive z means in front of the camera; the 10000 limit hides distant enemies.
 			if(enemyPos.z > 0 && enemyPos.z < 10000){
 				// Screen y is flipped because GUI coordinates start at the top while screen
 				// coordinates start at the bottom.
 				GUI.DrawTexture (new Rect (Mathf.Clamp(enemyPos.x - 22, 8, Screen.width - 72), Mathf.Clamp(Screen.height - enemyPos.y - 20, 8, Screen.height - 40), 103, 46), targetMarker);
 				GUI.Label(new Rect(Mathf.Clamp(enemyPos.x + 14, 36, Screen.width - 44), Mathf.Clamp(Screen.height - enemyPos.y - 6, 16, Screen.height - 32), 100, 30), Mathf.Round(Mathf.Abs(enemyPos.z)) + "");			
-				ComputeHealth(((GameObject)WorldObjects.enemyList[i]).GetComponent<EnemyStats>().health, ((GameObject)WorldObjects.enemyList[i]).GetComponent<EnemyStats>().maxHealth);
+				ComputeHealth(((Transform)WorldObjects.enemyList[i]).GetComponent<EnemyStats>().health, ((Transform)WorldObjects.enemyList[i]).GetComponent<EnemyStats>().maxHealth);
 				GUI.DrawTexture (new Rect (Mathf.Clamp((enemyPos.x+25)+healthTexMin, 4, Screen.width - 72), Mathf.Clamp(Screen.height - enemyPos.y + 20, 4, Screen.height - 40), healthTexMax, 6), healthFiller);
 			}		
 		}
@@ -66,7 +66,7 @@ public class HudMarkers : MonoBehaviour
 		healthTexMin = texLength - healthTexMax;//What part of the texture should be used
 	}
 	
-	void Main(){
+	void Awake(){
 		cameraContainer = mainCam.gameObject.transform;
 	}
 }

@@ -56,7 +56,7 @@ public class WorldObjects : MonoBehaviour
 		((GameObject) this.sphere).transform.localPosition = vector3;
 	}
 
-	public void Main()
+	public void Awake()
 	{
 		// enemies is set here only; Start and Update cast it to GameObject and depend on it
 		// holding the found object.
