@@ -33,11 +33,12 @@ public class EnemyMovement : MonoBehaviour
 			rigidbody.AddRelativeForce(Vector3.forward * 200);
 		}
 		else if(mode == "wander"){
-			// Force is added every step once wanderTime passes wanderRate, since wanderTime is
-			// never reset.
+			// One push every wanderRate seconds.
 			wanderTime += Time.deltaTime;
-			if(wanderTime > wanderRate)
+			if(wanderTime > wanderRate){
 				rigidbody.AddRelativeForce(Random.insideUnitSphere * 1000);
+				wanderTime = 0;
+			}
 		}
 	}
 }

@@ -37,12 +37,12 @@ public class HudGui : MonoBehaviour
 		if(!gamePaused){
 			gamePaused = true;
 			Time.timeScale = 0;
-			Screen.lockCursor = true;
+			Screen.lockCursor = false;
 		}
 		else if(gamePaused == true){
 			gamePaused = false;
 			Time.timeScale = 1;
-			Screen.lockCursor = false;
+			Screen.lockCursor = true;
 		}
 	}
 
@@ -72,6 +72,9 @@ public class HudGui : MonoBehaviour
 			displayPauseMenu();
 		
 		GUI.Label(new Rect(5, 5, 150, 30), "Press ESC key for menu.");
+		updateHud("speed", Mathf.Round(vehicleBody.velocity.magnitude));
+		if(Input.GetButton("Stop"))
+			updateHud("brake", "BRAKE");
 	}
 
 	/// <summary>
@@ -132,8 +135,7 @@ public class HudGui : MonoBehaviour
 			GUI.BeginGroup (new Rect ((Screen.width-300)/2, (Screen.height-300)/2, 300, 300));
 			
 			GUI.Box (new Rect (0,0,300,300), "Default Controls");
-			// The TextArea caps input at 200 characters.
-			GUI.TextArea (new Rect (10, 10, 280, 240), controlsText, 200);
+			GUI.TextArea (new Rect (10, 10, 280, 240), controlsText, controlsText.Length);
 			if (GUI.Button (new Rect (110,270,80,20), "Return")) {
 				pauseMode = "main";
 			}

@@ -44,7 +44,7 @@ public class PlayerMovement : MonoBehaviour
 	}
 	
 	void Update() {
-		// The = key is used for plus; only minus leaves roll sensitivity unchanged.
+		// The = key is used for plus.
 		if(Input.GetKeyDown(KeyCode.Equals)){
 			sensitivityX += senseFactor;
 			sensitivityY += senseFactor;
@@ -55,6 +55,7 @@ public class PlayerMovement : MonoBehaviour
 			print("minus");
 			sensitivityX -= senseFactor;
 			sensitivityY -= senseFactor;
+			sensitivityRoll -= senseFactor;
 			print("Sensitivity: " + sensitivityX + ", " + sensitivityY);
 		}
 		

@@ -74,9 +74,9 @@ public class PlayerWeaponUse : MonoBehaviour
 				reloadRate = 0;
 				ParticleEmitter temp_tracerpuff = (ParticleEmitter)Instantiate(puffOne, targetPoint, Quaternion.identity);
 				temp_tracerpuff.emit = true;
-				// The Tab weapon applies weaponTwoDamage.
+				// The Tab weapon applies weaponOneDamage.
 				if(hit.collider != null && hit.collider.GetComponent<EnemyStats>())
-					hit.collider.GetComponent<EnemyStats>().health -= weaponTwoDamage;
+					hit.collider.GetComponent<EnemyStats>().health -= weaponOneDamage;
 			}
 		}
 		if(!(Input.GetAxis("Fire1") == 0)){

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Missile that climbs for its first half second and then flies forward; it only explodes on
-/// contact, since lifespan is never checked.
+/// Missile that climbs for its first half second and then flies forward; it explodes on contact
+/// or after lifespan seconds.
 /// </summary>
 [Serializable]
 public class UpliftMissile : MonoBehaviour
@@ -20,8 +20,11 @@ public class UpliftMissile : MonoBehaviour
 
 	public void Update()
 	{
-		// Time only gates the uplift phase; nothing here ends the flight on a timer.
 		this.time += Time.deltaTime;
+		if (this.time > this.lifespan)
+		{
+			this.Explode();
+		}
 	}
 
 	public void OnTriggerEnter(Collider collision)
