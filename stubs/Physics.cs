@@ -8,9 +8,9 @@ namespace UnityEngine
 {
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
+		public Vector3 velocity;
 		public float mass = 1, drag, angularDrag = 0.05f;
-		Vector3 force, torque;
+		Vector3 force, torque, angularVelocity;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void AddRelativeForce(Vector3 f) { force += transform.rotation * f; }
