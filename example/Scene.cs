@@ -105,8 +105,7 @@ public static class Scene
 
 	static GameObject Enemy(string name, float radius, Vector3 size, GameObject explosion, GameObject enemies)
 	{
-		var o = Body(name, true, 2, radius, size);
-		o.rigidbody.angularDrag = 2;
+		var o = Body(name, true, 0, radius, size);
 		var stats = o.AddComponent<EnemyStats>();
 		stats.health = stats.maxHealth = 100;
 		stats.explosion = explosion;
