@@ -21,7 +21,7 @@ namespace UnityEngine
 			Physics.ignored.Clear();
 			Physics.touching.Clear();
 			Input.Set();
-			Input.Set();
+			Input.Set(); // twice, so that no key was held in the frame before either
 			Time.timeScale = 1;
 			Screen.lockCursor = false;
 			QualitySettings.currentLevel = QualityLevel.Fantastic;
@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.deltaTime = 0.02f * Time.timeScale;
-			var fresh = GameObject.scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(started.Add).ToList();
+			var fresh = GameObject.All<MonoBehaviour>().Where(started.Add).ToList();
 			Call(fresh, "Awake");
 			Call(fresh, "Start");
 			if (Time.timeScale > 0)
@@ -50,7 +50,7 @@ namespace UnityEngine
 			GUI.click = null;
 		}
 
-		static List<MonoBehaviour> Running() { return GameObject.scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(started.Contains).ToList(); }
+		static List<MonoBehaviour> Running() { return GameObject.All<MonoBehaviour>().Where(started.Contains).ToList(); }
 
 		internal static void Send(GameObject g, string message, params object[] args) { Call(g.components.OfType<MonoBehaviour>().ToList(), message, args); }
 
@@ -122,7 +122,7 @@ namespace UnityEngine
 	public class Camera : Component
 	{
 		public float fieldOfView = 60;
-		public static Camera main { get { return GameObject.scene.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c); } }
+		public static Camera main { get { return GameObject.All<Camera>().FirstOrDefault(); } }
 		float focal { get { return Screen.height / 2f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 
 		public Ray ScreenPointToRay(Vector3 p)

@@ -75,6 +75,7 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		public static GameObject Find(string name) { return scene.FirstOrDefault(g => g.name == name); }
+		internal static List<T> All<T>() { return scene.SelectMany(g => g.components.OfType<T>()).ToList(); }
 		public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
 
 		public T AddComponent<T>() where T : Component, new()

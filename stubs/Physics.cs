@@ -97,13 +97,12 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-		static List<Collider> All() { return GameObject.scene.SelectMany(g => g.components.OfType<Collider>()).ToList(); }
 
 		/// <summary>The nearest collider that the ray enters within distance.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
-			foreach (var c in All())
+			foreach (var c in GameObject.All<Collider>())
 			{
 				float t = c.Cast(ray);
 				if (t >= 0 && t <= distance)
@@ -115,7 +114,7 @@ namespace UnityEngine
 			return hit.collider;
 		}
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return All().Where(c => c.Touches(position, radius)).ToArray(); }
+		public static Collider[] OverlapSphere(Vector3 position, float radius) { return GameObject.All<Collider>().Where(c => c.Touches(position, radius)).ToArray(); }
 
 		public static void IgnoreCollision(Collider a, Collider b)
 		{
@@ -126,9 +125,9 @@ namespace UnityEngine
 		/// <summary>Moves every body, then sends OnTriggerEnter to both colliders of each pair that starts to overlap.</summary>
 		internal static void Step(float dt)
 		{
-			foreach (var body in GameObject.scene.SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+			foreach (var body in GameObject.All<Rigidbody>())
 				body.Step(dt);
-			var all = All();
+			var all = GameObject.All<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
