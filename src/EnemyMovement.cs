@@ -27,7 +27,7 @@ public class EnemyMovement : MonoBehaviour
 		}
 		
 		if(mode == "return"){
-			Vector3 tempTurn = Vector3.RotateTowards(rigidbody.velocity, container.position, 30, 30);
+			Vector3 tempTurn = Vector3.RotateTowards(rigidbody.velocity, container.position - rigidbody.position, 30, 30);
 			print(tempTurn);
 			rigidbody.AddRelativeTorque(tempTurn);
 			rigidbody.AddRelativeForce(Vector3.forward * 200);

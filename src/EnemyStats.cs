@@ -17,8 +17,8 @@ public class EnemyStats : MonoBehaviour
 			var temp_ex = (GameObject)Instantiate(explosion, transform.position, transform.rotation);
 			temp_ex.particleEmitter.enabled = true;
 			Destroy(gameObject);
-			// Any active lock is cleared here, whichever target was locked.
-			if(PlayerWeaponUse.locked){
+			// A lock on this enemy is cleared here.
+			if(PlayerWeaponUse.locked && PlayerWeaponUse.lockTarget == name){
 				PlayerWeaponUse.lockTarget = "None";
 				PlayerWeaponUse.locked = false;
 			}

@@ -73,13 +73,11 @@ public class PlayerMovement : MonoBehaviour
 							print("bla");
 						// A first press starts a half-second window; a second press of any dash
 						// key inside it resets dashLevel to 0.
-						if (Input.GetKeyDown (dashKeys [i])) {
+						if (Input.GetKeyDown (dashKeys [i]) && (dashLevel == 0 || keyTime >= .5f)) {
 								keyTime = 0.0f;
 								dashLevel = 1;
 						}
-						// A fresh press sets dashLevel to 1 in the same iteration, so this check
-						// also sees that press and resets to 0 at once.
-						if (keyTime < .5f && dashLevel == 1) {
+						else if (keyTime < .5f && dashLevel == 1) {
 								if (Input.GetKeyDown (dashKeys [i])) {
 										keyTime = 0.0f;
 										dashLevel = 0;

@@ -61,8 +61,8 @@ public class PlayerWeaponUse : MonoBehaviour
 		}
 		else{
 			highlight = false;
-			// With no hit, the tracer puff spawns at the world origin.
-			targetPoint = Vector3.zero;
+			// With no hit, the tracer puff spawns at the ray's end.
+			targetPoint = ray.origin + ray.direction * 7500;
 		}
 		
 		// One timer serves both weapons, so firing either resets the reload for both.

@@ -77,7 +77,7 @@ public class WeaponItanoMissile : MonoBehaviour
 			this.distance = (this.selectedTarget.rigidbody.position - this.rigidbody.position).magnitude;
 		}
 		// Distance stays 0 with no target, so speed never changes; with a target, each closer step
-		// adds 5 and each farther step takes 10, for example 100 closing steps add 500.
+		// adds 5 and each farther step takes 10 down to 0, for example 100 closing steps add 500.
 		if (this.distance < this.minDistance)
 		{
 			this.speed += 5f;
@@ -87,7 +87,7 @@ public class WeaponItanoMissile : MonoBehaviour
 		{
 			if (this.distance > this.minDistance)
 			{
-				this.speed -= 10f;
+				this.speed = Math.Max(0f, this.speed - 10f);
 			}
 		}
 		this.forceVector = new Vector3(0f, 0f, this.speed);

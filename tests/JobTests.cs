@@ -86,7 +86,10 @@ public class JobTests
 		var body = Enemy("Cylinder").rigidbody;
 		var home = GameObject.Find("Enemies").transform.position;
 		body.position = home + new Vector3(3500, 0, 0);
-		Assert.Contains("go back!", Printed(""));
+		string printed = Printed("");
+		Assert.Contains("go back!", printed);
+		// The turn it prints aims from the enemy back at the container, along -x.
+		Assert.Matches(@"\(-\d+\.\d, 0\.0, 0\.0\)", printed);
 		body.position = home + new Vector3(1000, 0, 0);
 		Assert.DoesNotContain("resuming patrol.", Printed(""));
 		body.position = home;
