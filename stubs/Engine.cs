@@ -121,7 +121,7 @@ namespace UnityEngine
 	/// <summary>A pinhole camera over Screen.width by Screen.height; screen z is the depth in front of it.</summary>
 	public class Camera : Component
 	{
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 		public static Camera main { get { return GameObject.All<Camera>().FirstOrDefault(); } }
 		float focal { get { return Screen.height / 2f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 

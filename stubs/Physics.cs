@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
+		public float drag, angularDrag = 0.05f;
 		Vector3 force, torque, angularVelocity;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -26,8 +26,8 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			velocity = (velocity + force / mass * dt) * Math.Max(0, 1 - drag * dt);
-			angularVelocity = (angularVelocity + torque / mass * dt) * Math.Max(0, 1 - angularDrag * dt);
+			velocity = (velocity + force * dt) * Math.Max(0, 1 - drag * dt);
+			angularVelocity = (angularVelocity + torque * dt) * Math.Max(0, 1 - angularDrag * dt);
 			position += velocity * dt;
 			transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 			force = torque = Vector3.zero;
