@@ -38,7 +38,6 @@ public class JobTests
 	static Collider[] Missiles() { return Physics.OverlapSphere(Vector3.zero, 1e6f).Where(c => c.name == "Missile(Clone)").ToArray(); }
 	static int Drawn(string text) { return GUI.calls.Count(c => c.EndsWith(" " + text)); }
 
-	// J1
 	[Fact]
 	public void WaveSpawnsThreeEnemies1000ApartAndMRespawnsThemOnceAllAreGone()
 	{
@@ -62,7 +61,6 @@ public class JobTests
 		Assert.Single(Enemies());
 	}
 
-	// J2
 	[Fact]
 	public void EnemyIsPushedOnceEveryWanderRateSeconds()
 	{
@@ -96,7 +94,6 @@ public class JobTests
 		Assert.Contains("resuming patrol.", Printed(""));
 	}
 
-	// J3
 	[Fact]
 	public void KilledEnemyExplodesIsRemovedAndClearsTheLock()
 	{
@@ -115,7 +112,6 @@ public class JobTests
 		Assert.Equal("None", PlayerWeaponUse.lockTarget);
 	}
 
-	// J4
 	[Fact]
 	public void KeysThrustAlongTheirAxesAndShiftBoosts()
 	{
@@ -170,7 +166,6 @@ public class JobTests
 		Assert.Equal(new[] { x, y, roll }, new[] { move.sensitivityX, move.sensitivityY, move.sensitivityRoll });
 	}
 
-	// J5
 	[Fact]
 	public void CentreRayHighlightsAndRightClickLocksThenUnlocks()
 	{
@@ -196,7 +191,6 @@ public class JobTests
 		Assert.False(PlayerWeaponUse.locked);
 	}
 
-	// J6
 	[Fact]
 	public void TabFiresWeaponOneWithAPuffAtTheHitAndItsDamage()
 	{
@@ -220,7 +214,6 @@ public class JobTests
 		Assert.All(Enemies(), e => Assert.Equal(e.maxHealth, e.health));
 	}
 
-	// J7
 	[Fact]
 	public void Fire1LaunchesTheMissileWithTheCraftsVelocity()
 	{
@@ -243,7 +236,6 @@ public class JobTests
 		Assert.Single(Missiles());
 	}
 
-	// J8
 	[Fact]
 	public void StraightMissileDamagesAndPushesTheEnemyAndExplodes()
 	{
@@ -286,7 +278,6 @@ public class JobTests
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 	}
 
-	// J9
 	[Fact]
 	public void UpliftMissileClimbsForHalfASecondThenFliesForwardIntoTheEnemy()
 	{
@@ -304,7 +295,6 @@ public class JobTests
 		Assert.True(Enemy("Cylinder").health < 100);
 	}
 
-	// J10
 	[Fact]
 	public void HomingMissileSteersAtTheLockedEnemyFasterWhileClosingIn()
 	{
@@ -335,7 +325,6 @@ public class JobTests
 		Assert.True(missile.speed < closing);
 	}
 
-	// J11
 	[Fact]
 	public void HudShowsSpeedBrakeAndPanelsAndEscPausesTime()
 	{
@@ -384,7 +373,6 @@ public class JobTests
 		Program.Play("click=Exit");
 	}
 
-	// J12
 	[Fact]
 	public void MarkersShowDistanceAndHealthAndTheHorizonTurnsWithRoll()
 	{
