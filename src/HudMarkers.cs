@@ -17,10 +17,10 @@ public class HudMarkers : MonoBehaviour
 	static float health = 50.0f;
 	private Vector3 enemyPos;
 	private int enemyAmount = 0;
-	float timeBla = 0.0f;
+	float frameTime = 0.0f;
 	
 	void Update(){
-		timeBla = Time.deltaTime;
+		frameTime = Time.deltaTime;
 	}
 	
 	void OnGUI () {
@@ -56,13 +56,13 @@ public class HudMarkers : MonoBehaviour
 	/// Example with max 100 and value 40: 60% is lost, so 33 pixels are hidden and the bar starts
 	/// 22 pixels in.
 	/// </summary>
-	public void ComputeHealth(object value, object max){
-		if(System.Convert.ToSingle(value) < 0)
+	public void ComputeHealth(float value, float max){
+		if(value < 0)
 			value = 0; //Correction incase of error
 		// A max of zero divides by zero here.
-		object procent = (System.Convert.ToSingle(max)-System.Convert.ToSingle(value))/System.Convert.ToSingle(max); //What percentage of the bar has been lost
+		float procent = (max-value)/max; //What percentage of the bar has been lost
 		int texLength = 55; //(Max-min) 55
-		healthTexMax = System.Convert.ToInt32(texLength*(float)procent);//How many pixels of the bar should be hidden
+		healthTexMax = System.Convert.ToInt32(texLength*procent);//How many pixels of the bar should be hidden
 		healthTexMin = texLength - healthTexMax;//What part of the texture should be used
 	}
 	
