@@ -68,7 +68,7 @@ public class PlayerMovement : MonoBehaviour
 		mainCamTransform.localPosition = defaultCameraPosition;
 		mainCamTransform.localRotation = Quaternion.identity;
 		keyTime += Time.deltaTime;
-		for(int i = 0; i < 6; ++i){
+		for(int i = 0; i < dashKeys.Length; ++i){
 						if(Input.GetButtonDown("Vertical"))
 							print("bla");
 						// A first press starts a half-second window; a second press of any dash
