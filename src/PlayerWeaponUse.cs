@@ -79,7 +79,7 @@ public class PlayerWeaponUse : MonoBehaviour
 					hit.collider.GetComponent<EnemyStats>().health -= weaponOneDamage;
 			}
 		}
-		if(!(Input.GetAxis("Fire1") == 0)){
+		if(Input.GetAxis("Fire1") != 0){
 			Screen.lockCursor = true;
 			if(reloadRate > reloadRateTwo){
 				GameObject temp_missile = (GameObject)Instantiate(missileOne, transform.position + new Vector3(0, 0, 3), transform.rotation);
