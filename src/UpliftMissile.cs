@@ -60,18 +60,15 @@ public class UpliftMissile : MonoBehaviour
 
 	public void Explode()
 	{
-		GameObject gameObject = null;
-		gameObject = (GameObject) UnityEngine.Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
-		gameObject.particleEmitter.enabled = true;
-		Vector3 position = this.transform.position;
+		GameObject temp_ex = (GameObject) UnityEngine.Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
+		temp_ex.particleEmitter.enabled = true;
 		// Radius defaults to 200, twice the straight missile's, so this blast pushes bodies across
 		// a wider area.
-		Collider[] array = Physics.OverlapSphere(position, this.radius);
+		Collider[] colliders = Physics.OverlapSphere(this.transform.position, this.radius);
 		int i = 0;
-		Collider[] array2 = array;
-		while (i < array2.Length)
+		while (i < colliders.Length)
 		{
-			Collider collider = array2[i];
+			Collider collider = colliders[i];
 			if (!collider)
 			{
 				i++;

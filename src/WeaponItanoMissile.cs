@@ -111,16 +111,13 @@ public class WeaponItanoMissile : MonoBehaviour
 
 	public void Explode()
 	{
-		GameObject gameObject = null;
-		gameObject = (GameObject) UnityEngine.Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
-		gameObject.particleEmitter.enabled = true;
-		Vector3 position = this.transform.position;
-		Collider[] array = Physics.OverlapSphere(position, this.radius);
+		GameObject temp_ex = (GameObject) UnityEngine.Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
+		temp_ex.particleEmitter.enabled = true;
+		Collider[] colliders = Physics.OverlapSphere(this.transform.position, this.radius);
 		int i = 0;
-		Collider[] array2 = array;
-		while (i < array2.Length)
+		while (i < colliders.Length)
 		{
-			Collider collider = array2[i];
+			Collider collider = colliders[i];
 			if (!collider)
 			{
 				i++;

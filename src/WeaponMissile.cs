@@ -61,18 +61,15 @@ public class WeaponMissile : MonoBehaviour
 
 	public void Explode()
 	{
-		GameObject gameObject = null;
-		gameObject = (GameObject) UnityEngine.Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
-		gameObject.particleEmitter.enabled = true;
-		Vector3 position = this.transform.position;
+		GameObject temp_ex = (GameObject) UnityEngine.Object.Instantiate(this.explosion, this.transform.position, this.transform.rotation);
+		temp_ex.particleEmitter.enabled = true;
 		// Every rigidbody within radius is pushed, enemies and non-enemies alike, with force
 		// fading to zero at the radius edge.
-		Collider[] array = Physics.OverlapSphere(position, this.radius);
+		Collider[] colliders = Physics.OverlapSphere(this.transform.position, this.radius);
 		int i = 0;
-		Collider[] array2 = array;
-		while (i < array2.Length)
+		while (i < colliders.Length)
 		{
-			Collider collider = array2[i];
+			Collider collider = colliders[i];
 			if (!collider)
 			{
 				i++;
