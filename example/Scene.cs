@@ -21,7 +21,7 @@ public static class Scene
 		var explosion = new GameObject("Explosion", true);
 		explosion.AddComponent<ParticleEmitter>();
 		var puff = new GameObject("Puff", true).AddComponent<ParticleEmitter>();
-		var missileOne = Body("Missile", true, 0, 5, Vector3.zero);
+		var missileOne = Body("Missile", true, 5, Vector3.zero);
 		if (missile == "uplift")
 		{
 			var m = missileOne.AddComponent<UpliftMissile>();
@@ -57,7 +57,7 @@ public static class Scene
 		terrain.transform.position = new Vector3(0, -1000, 0);
 		terrain.AddComponent<Collider>().size = new Vector3(100000, 10, 100000);
 
-		var player = Body("Player Character", false, 1, 50, Vector3.zero);
+		var player = Body("Player Character", false, 50, Vector3.zero);
 		var cam = new GameObject("Main Camera");
 		cam.transform.parent = player.transform;
 		cam.AddComponent<Camera>();
@@ -74,9 +74,7 @@ public static class Scene
 		weapons.weaponOne = player.AddComponent<ParticleEmitter>();
 		weapons.puffOne = puff;
 		weapons.missileOne = missileOne;
-		weapons.playerCam = cam.transform;
 		weapons.weaponOneDamage = 25;
-		weapons.weaponTwoDamage = 50;
 		var hud = player.AddComponent<HudGui>();
 		hud.vehicleBody = player.rigidbody;
 		hud.crosshairs = Art("crosshairs");
@@ -93,10 +91,10 @@ public static class Scene
 	static Texture Art(string name) { return new Texture { name = name }; }
 
 	/// <summary>An object with a Rigidbody and a Collider: a box of size when it is set, else a sphere.</summary>
-	static GameObject Body(string name, bool prefab, float drag, float radius, Vector3 size)
+	static GameObject Body(string name, bool prefab, float radius, Vector3 size)
 	{
 		var o = new GameObject(name, prefab);
-		o.AddComponent<Rigidbody>().drag = drag;
+		o.AddComponent<Rigidbody>();
 		var shape = o.AddComponent<Collider>();
 		shape.radius = radius;
 		shape.size = size;
@@ -105,7 +103,7 @@ public static class Scene
 
 	static GameObject Enemy(string name, float radius, Vector3 size, GameObject explosion, GameObject enemies)
 	{
-		var o = Body(name, true, 0, radius, size);
+		var o = Body(name, true, radius, size);
 		var stats = o.AddComponent<EnemyStats>();
 		stats.health = stats.maxHealth = 100;
 		stats.explosion = explosion;
